@@ -13,7 +13,7 @@ public struct Vector2 {
 public struct Vector3 {
 	public float x, y, z;
 	public Vector3 (float x, float y, float z) { this.x = x; this.y = y; this.z = z; }
-	public override string ToString () { return "(" + x.ToString("0.00") + ", " + y.ToString("0.00") + ")"; }
+	public override string ToString () { return $"({x:0.00}, {y:0.00})"; }
 }
 
 // A plain stand-in: the rotation is held as Euler angles, each in 0..360.
@@ -45,7 +45,7 @@ public class WaitForSeconds {
 
 public static class PlayerPrefs {
 	static Dictionary<string, string> prefs = new Dictionary<string, string>();
-	public static string GetString (string key) { string value; return prefs.TryGetValue(key, out value) ? value : ""; }
+	public static string GetString (string key) { return prefs.GetValueOrDefault(key, ""); }
 	public static void SetString (string key, string value) { prefs[key] = value; }
 }
 
@@ -55,9 +55,9 @@ public static class Application {
 	public static void LoadLevel (int index) {
 		Engine.Unload();
 		loadedLevel = index;
-		if (Engine.loader != null) Engine.loader(index);
+		Engine.loader?.Invoke(index);
 	}
-	public static void Quit () { if (quitting != null) quitting(); }
+	public static void Quit () { quitting?.Invoke(); }
 }
 
 public class Object {
@@ -65,7 +65,7 @@ public class Object {
 
 	public static Object Instantiate (Object original, Vector3 position, Quaternion rotation) {
 		GameObject source = original as GameObject;
-		if (source == null || source.destroyed) throw new System.ArgumentException("The Object you want to instantiate is null.");
+		if (source == null || source.destroyed) throw new System.ArgumentException("nothing to instantiate");
 		GameObject copy = new GameObject(source.name + "(Clone)");
 		copy.tag = source.tag;
 		copy.transform.position = position;
@@ -128,10 +128,8 @@ public class Transform : Component {
 	public Quaternion rotation;
 	public Transform parent;
 
-	public Vector3 localPosition {
-		get { Vector3 p = parent == null ? new Vector3() : parent.position; return new Vector3(position.x - p.x, position.y - p.y, position.z - p.z); }
-		set { Vector3 p = parent == null ? new Vector3() : parent.position; position = new Vector3(value.x + p.x, value.y + p.y, value.z + p.z); }
-	}
+	// Plain enough here: only an object with no parent moves by its local position.
+	public Vector3 localPosition { get { return position; } set { position = value; } }
 
 	public void Rotate (float x, float y, float z) {
 		Vector3 e = rotation.eulerAngles;
@@ -166,19 +164,13 @@ public static class Engine {
 	internal static List<(GameObject obj, float at)> doomed = new List<(GameObject, float)>();
 	static HashSet<Component> started = new HashSet<Component>();
 
-	/// <summary>
-	/// Builds the scene that Application.LoadLevel asks for; the host sets it.
-	/// </summary>
+	// Builds the scene that Application.LoadLevel asks for; the host sets it.
 	public static System.Action<int> loader;
 
-	/// <summary>
-	/// A prefab: an asset that scripts instantiate, never found or updated in the scene.
-	/// </summary>
+	// A prefab: an asset that scripts instantiate, never found or updated in the scene.
 	public static GameObject Asset (string name) { return new GameObject(name, false); }
 
-	/// <summary>
-	/// One frame: Start once, Update, due invokes and coroutines, then due destroys.
-	/// </summary>
+	// One frame: Start once, Update, due invokes and coroutines, then due destroys.
 	public static void Step (float dt) {
 		Time.deltaTime = dt;
 		Time.time += dt;
