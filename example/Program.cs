@@ -111,8 +111,10 @@ public static class Program {
 			int caught = pick.colliders.length;
 			Touch(pick, drop);
 			if (pick.colliders.length > caught) Console.WriteLine("FINAL PICK catches " + drop.name);
-			if (!pick.onOff) foreach (object listed in Ball_Selector.colliders) Touch(saw, (GameObject)listed);
-			if (!pick.onOff) Console.WriteLine("the saw's explosions: " + GameObject.FindGameObjectsWithTag("Explosion").Length);
+			if (!pick.onOff) {
+				foreach (object listed in Ball_Selector.colliders) Touch(saw, (GameObject)listed);
+				Console.WriteLine("the saw's explosions: " + GameObject.FindGameObjectsWithTag("Explosion").Length);
+			}
 		}
 		bool slide = gen.switcher, screen = pick.PlayAgain.enabled, fireworks = Fireworks();
 		Engine.Step(FrameStep);
