@@ -95,7 +95,8 @@ public int ToInt = 0;
 	PrefabLimit = Mathf.Abs(AmountOfNodes) + 1;
 	
 	// The pool starts as a copy of the prefab list; a 0 chip is prepended or leading chips are
-	// dropped so index 0 holds the From number.
+	// dropped so index 0 holds the lower of From and To.
+	int Lowest = Mathf.Min(FromInt, ToInt);
 	nodesArray = new UnityScript.Lang.Array(prefabs);
 	
 	if(FromInt == 0){	//inserts 0 to the array if 'From' input is set as 0.
@@ -103,12 +104,12 @@ public int ToInt = 0;
 	}
 	
 	// From 5 removes four entries, leaving the chip for 5 first.
-	if(FromInt > 1){
-	for(int d = 1; d < FromInt; d += 1){ // removes the selected amount of numbers from the array before the value of the first item in 'From' if the value is above 1.
+	if(Lowest > 1){
+	for(int d = 1; d < Lowest; d += 1){ // removes the selected amount of numbers from the array before the value of the first item in 'From' (or 'To' if lower) if the value is above 1.
 	nodesArray.RemoveAt(0);
 	     }
 	}
-	// Truncating to PrefabLimit keeps only the chips from From up to To.
+	// Truncating to PrefabLimit keeps only the chips between From and To.
 	nodesArray.length = PrefabLimit;
 	
 	FromUI.interactable = false;

@@ -24,6 +24,7 @@ public struct Quaternion {
 
 public static class Mathf {
 	public static int Abs (int value) { return System.Math.Abs(value); }
+	public static int Min (int a, int b) { return System.Math.Min(a, b); }
 	public static float PingPong (float t, float length) { return length - System.Math.Abs(t % (2 * length) - length); }
 }
 

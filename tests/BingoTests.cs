@@ -90,6 +90,9 @@ public class BingoTests {
 		Frames(40);
 		Assert.Equal(new[] { 5, 6, 7, 8, 9, 10 }, Spawned());
 		Assert.All(GameObject.FindGameObjectsWithTag("Chip"), c => Assert.InRange(System.Math.Max(System.Math.Abs(c.transform.position.x), System.Math.Abs(c.transform.position.y)), 0, 1.4f));
+		Start("3", "50", "40");
+		Frames(50);
+		Assert.Equal(Enumerable.Range(40, 11), Spawned());
 	}
 
 	[Fact]
