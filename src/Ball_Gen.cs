@@ -59,11 +59,8 @@ public int ToInt = 0;
 	StartButton.interactable = false;
 	Reset.interactable = true;
 	
-	string From = FromVal.text;
-	string To = ToVal.text;
-	
-	FromInt = UnityBuiltins.parseInt(From);
-	ToInt = UnityBuiltins.parseInt(To);
+	FromInt = UnityBuiltins.parseInt(FromVal.text);
+	ToInt = UnityBuiltins.parseInt(ToVal.text);
 	AmountVal = UnityBuiltins.parseInt(AVal.text);
 	
 	// From is clamped to 0..55 and To to 1..56, so the range is at most 57 chips including zero.
@@ -91,8 +88,7 @@ public int ToInt = 0;
 	if(AmountVal >= 12)AVal.text = "12";
 	
 	// The chip count is inclusive, so From 5 and To 10 gives |5-10|+1 = 6 chips.
-	int AmountOfNodes = FromInt - ToInt;
-	PrefabLimit = Mathf.Abs(AmountOfNodes) + 1;
+	PrefabLimit = Mathf.Abs(FromInt - ToInt) + 1;
 	
 	// The pool starts as a copy of the prefab list; a 0 chip is prepended or leading chips are
 	// dropped so index 0 holds the lower of From and To.
@@ -137,7 +133,7 @@ public int ToInt = 0;
 	
 	void Update () {
 	// A new spawn point is rolled each frame, so each chip appears at a different place.
-	starter = (new Vector3(Random.Range(-1.4f, 1.4f),Random.Range(-1.4f, 1.4f),0));  // makes chips pop up at a random position.
+	starter = new Vector3(Random.Range(-1.4f, 1.4f),Random.Range(-1.4f, 1.4f),0);  // makes chips pop up at a random position.
 	
 	if(PrefabCount >= PrefabLimit)CancelInvoke("SpawnRandom");
 	}
@@ -149,8 +145,8 @@ public int ToInt = 0;
 		int index = Random.Range(0, nodesArray.length);
 		GameObject node = (GameObject)nodesArray[index];                 // Generates bingo chips from the array of prefabs applied to this code.
 		nodesArray.RemoveAt(index);
-		GameObject gameObject = (GameObject)Instantiate (node, starter, Quaternion.identity);
+		GameObject chip = (GameObject)Instantiate (node, starter, Quaternion.identity);
 		PrefabCount++;
-		return gameObject;
+		return chip;
 	}
 }
