@@ -44,12 +44,10 @@ void OnTriggerEnter2D (Collider2D other){
 	    counter++;
 		colliders.Add(other.gameObject);
 		// Caught chips are moved to the exit and pushed right and down to leave the slot.
-		other.gameObject.transform.position = new Vector3(exit.transform.position.x, exit.transform.position.y, exit.transform.position.z);
+		other.gameObject.transform.position = exit.transform.position;
 		other.gameObject.transform.localScale = new Vector3(0.045f, 0.045f, 1);
 		Vector2 velocity = other.gameObject.GetComponent<Rigidbody2D>().velocity;
 		velocity.x = 20;
-		other.gameObject.GetComponent<Rigidbody2D>().velocity = velocity;
-		velocity = other.gameObject.GetComponent<Rigidbody2D>().velocity;
 		velocity.y = -2;
 		other.gameObject.GetComponent<Rigidbody2D>().velocity = velocity;
 		
@@ -69,10 +67,9 @@ void Update (){
 	// onOff makes the end screen run once even though every extra chip triggers it.
 	if(onOff == true){		//on trigger state for a short period of time.
 	onOff = false;
-	foreach (object item in colliders){
-	GameObject winners = (GameObject)item;
+	foreach (GameObject winner in colliders){
  	// A chip named "Chip 23" gives "23".
- 	stringer.Add(Regex.Replace(winners.transform.name, "[^0-9]", string.Empty));  // keeps only the digits of each winning chip's name.
+ 	stringer.Add(Regex.Replace(winner.transform.name, "[^0-9]", string.Empty));  // keeps only the digits of each winning chip's name.
 	}
 	WinningComboText.text = stringer.ToString();
 	
