@@ -41,8 +41,8 @@ public float rnd;
 		int index = Random.Range(0, colliders.length);
 		GameObject node = (GameObject)colliders[index];                
 		colliders.RemoveAt(index);
-		GameObject gameObject = (GameObject)Instantiate (node, pipe.transform.position, Quaternion.identity);
+		GameObject chip = (GameObject)Instantiate (node, pipe.transform.position, Quaternion.identity);
 		PrefabCount++;
-		return gameObject;
+		return chip;
 	}
 }

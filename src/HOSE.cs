@@ -13,9 +13,9 @@ void Start () {
 /// </summary>
 void Update () {
 	pos += Time.deltaTime * 2;
-	float newSin = Mathf.PingPong(pos, 2.5f) - 1.25f;
+	float newX = Mathf.PingPong(pos, 2.5f) - 1.25f;
 	Vector3 localPosition = transform.localPosition;
-	localPosition.x = newSin;
+	localPosition.x = newX;
 	transform.localPosition = localPosition;
 }
 }

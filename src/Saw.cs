@@ -20,8 +20,8 @@ public class Saw : MonoBehaviour {
     void OnTriggerEnter2D (Collider2D other){ 
 	   if(other.transform.tag == "Chip"){    //if any other carachter is hit other than Chip, it will not destroy it.
 		Destroy(other.gameObject);
-		GameObject gameObject = (GameObject)Instantiate (explosion, other.transform.position, transform.rotation);
-		Destroy (gameObject, 0.6f);
+		GameObject blast = (GameObject)Instantiate (explosion, other.transform.position, transform.rotation);
+		Destroy (blast, 0.6f);
 		}
 	}
 }
